@@ -175,7 +175,7 @@ public class CarControllerMobile : MonoBehaviour
         if (isGrounded)
         {
             //  Move the car when the max speed is not reached or when we go backwards and the reverse max speed is not reached
-            if (localVelocity.magnitude < maxSpeed && localVelocity.z > 0 || localVelocity.z < 0 && localVelocity.magnitude < reverseSpeed)
+            if (localVelocity.magnitude < maxSpeed && localVelocity.z >= 0 || localVelocity.z < 0 && localVelocity.magnitude < reverseSpeed)
             {
                 // Forward is flattened and renormalised so slope pitch changes neither the
                 // direction nor the size of drive force.
