@@ -6,7 +6,7 @@ using System.Linq;
 
 public static class RealtimeRoom
 {
-    public const int players = 2;
+    const int players = 2;
 
     class Participant
     {

@@ -5,10 +5,10 @@ namespace UnityEngine
     // Forces change velocity by F / m over the step; no gravity. Integrated into the transform.
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity, centerOfMass;
+        public Vector3 velocity, centerOfMass;
         public float mass = 1;
         const float maxAngularVelocity = 7;   // Unity's default cap, in radians a second
-        Vector3 force, torque;
+        Vector3 angularVelocity, force, torque;
 
         public void AddForce(Vector3 f) => force = force + f;
         public void AddTorque(Vector3 t) => torque = torque + t;
