@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> toDestroy = new List<Object>();
+        internal static readonly List<GameObject> toDestroy = new List<GameObject>();
         internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -76,8 +76,8 @@ namespace UnityEngine
                     routines.Remove(r);
             Send("LateUpdate");
             Send("OnGUI");
-            foreach (Object o in toDestroy.ToList())
-                Kill(o);
+            foreach (GameObject g in toDestroy.ToList())
+                Kill(g);
             toDestroy.Clear();
             if (levelToLoad != null)
                 Load();
@@ -103,20 +103,15 @@ namespace UnityEngine
             scenes[scene]();
         }
 
-        static void Kill(Object o)
+        static void Kill(GameObject g)
         {
-            if (o is GameObject g)
-            {
-                foreach (Transform child in g.transform.children.ToList())
-                    Kill(child.gameObject);
-                foreach (Component c in g.components)
-                    c.destroyed = true;
-                g.transform.p?.children.Remove(g.transform);
-                objects.Remove(g);
-            }
-            else if (o is Component component)
-                component.gameObject.components.Remove(component);
-            o.destroyed = true;
+            foreach (Transform child in g.transform.children.ToList())
+                Kill(child.gameObject);
+            foreach (Component c in g.components)
+                c.destroyed = true;
+            g.transform.p?.children.Remove(g.transform);
+            objects.Remove(g);
+            g.destroyed = true;
         }
 
         internal static IEnumerable<Component> Live() =>

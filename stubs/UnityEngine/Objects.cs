@@ -13,7 +13,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-        public static void Destroy(Object o) => Engine.toDestroy.Add(o);
+        public static void Destroy(Object o) => Engine.toDestroy.Add((GameObject)o);
 
         public static void DontDestroyOnLoad(Object o) => ((GameObject)o).keep = true;
 
