@@ -109,7 +109,7 @@ namespace UnityEngine
                 Kill(child.gameObject);
             foreach (Component c in g.components)
                 c.destroyed = true;
-            g.transform.p?.children.Remove(g.transform);
+            g.transform.myParent?.children.Remove(g.transform);
             objects.Remove(g);
             g.destroyed = true;
         }

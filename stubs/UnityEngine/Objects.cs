@@ -34,18 +34,18 @@ namespace UnityEngine
             copy.components.Clear();
             foreach (Component c in source.components)
             {
-                Component k = (Component)c.MemberwiseClone();
-                k.gameObject = copy;
-                if (k is MonoBehaviour m)
+                Component clone = (Component)c.MemberwiseClone();
+                clone.gameObject = copy;
+                if (clone is MonoBehaviour m)
                     m.started = false;
-                if (k is Transform t)
+                if (clone is Transform t)
                 {
                     t.children = new List<Transform>();
-                    t.p = parent;
+                    t.myParent = parent;
                     parent?.children.Add(t);
                     copy.transform = t;
                 }
-                copy.components.Add(k);
+                copy.components.Add(clone);
             }
             foreach (Transform child in source.transform.children)
                 Clone(child.gameObject, copy.transform);
@@ -136,7 +136,7 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal Transform p;
+        internal Transform myParent;
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
@@ -144,14 +144,14 @@ namespace UnityEngine
         // A new parent keeps the world pose.
         public Transform parent
         {
-            get => p;
+            get => myParent;
             set
             {
                 Vector3 pos = position;
                 Quaternion rot = rotation;
-                p?.children.Remove(this);
-                p = value;
-                p?.children.Add(this);
+                myParent?.children.Remove(this);
+                myParent = value;
+                myParent?.children.Add(this);
                 position = pos;
                 rotation = rot;
             }
@@ -159,14 +159,14 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => p ? p.TransformPoint(localPosition) : localPosition;
-            set => localPosition = p ? Quaternion.Inverse(p.rotation) * (value - p.position) : value;
+            get => myParent ? myParent.TransformPoint(localPosition) : localPosition;
+            set => localPosition = myParent ? Quaternion.Inverse(myParent.rotation) * (value - myParent.position) : value;
         }
 
         public Quaternion rotation
         {
-            get => p ? p.rotation * localRotation : localRotation;
-            set => localRotation = p ? Quaternion.Inverse(p.rotation) * value : value;
+            get => myParent ? myParent.rotation * localRotation : localRotation;
+            set => localRotation = myParent ? Quaternion.Inverse(myParent.rotation) * value : value;
         }
 
         public Vector3 eulerAngles => rotation.eulerAngles;
